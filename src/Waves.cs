@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+
+public class Waves : MonoBehaviour
+{
+    public float xPos, cloudTime = 1f;
+    public int pooledAmount = 2;
+
+    List<GameObject> clouds;
+    public GameObject cloud;
+    public Transform LastWave, WavesHolder;
+
+    private Vector2 newposition;
+    public bool foregroundWave = true;
+    public float backGroundWaveOffset = 1f;
+
+    /// <summary>
+    /// Builds the pool of inactive wave copies, then activates one every cloudTime seconds after a
+    /// 1 second delay.
+    /// </summary>
+    public void StartWaves()
+    {
+        clouds = new List<GameObject>();
+
+        for (int i = 0; i < pooledAmount; i++)
+        {
+            GameObject obj = Instantiate(cloud);
+            obj.SetActive(false);
+            obj.transform.SetParent(WavesHolder, false);
+
+            clouds.Add(obj);
+        }
+        InvokeRepeating("CreateCloud", 1, cloudTime);
+    }
+
+    void CreateCloud()
+    {
+        // Reuses the first inactive pooled object. If every object is active, nothing spawns on
+        // this tick.
+        for (int i = 0; i < pooledAmount; i++)
+        {
+            if (!clouds[i].activeInHierarchy)
+            {
+                if (foregroundWave)
+                {
+                    // Each new wave sits 5.45 units from the last one placed: to the right for
+                    // foreground, and to the left and 0.5 higher for background. This chains the
+                    // waves end to end.
+                    newposition = new Vector2(LastWave.position.x + 5.45f, 0);
+                }
+                else
+                {
+                    newposition = new Vector2(LastWave.position.x - 5.45f, 0.5f);
+                }
+                clouds[i].transform.localPosition = newposition;
+                // This wave becomes the reference point for the next spawn.
+                LastWave = clouds[i].transform;
+                clouds[i].SetActive(true);                
+                break;
+            }
+        }
+    }
+}
