@@ -54,15 +54,15 @@ public class GameTests : IDisposable
         Run("load Level1", "spin", "wait 3");
     }
 
-    static void Aim(string dirWait, int seed = 7)
+    static void Aim(string dirWait)
     {
-        Spin(seed);
+        Spin();
         Run("play", "wait " + dirWait, "tap", "wait 0.3", "tap");
     }
 
-    static void Shoot(string dirWait, int seed = 7)
+    static void Shoot(string dirWait)
     {
-        Aim(dirWait, seed);
+        Aim(dirWait);
         Run("wait 3");
     }
 
