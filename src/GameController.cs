@@ -50,7 +50,7 @@ public class GameController : MonoBehaviour {
         hitTarget = null;
         GameData.gameData.Load();
         // A saved list of another length is not this level's, so every coin starts uncollected.
-        if (CoinStatus == null || CoinStatus.Count != AllCoins.Count)
+        if (CoinStatus.Count != AllCoins.Count)
         {
             CoinStatus = new List<bool>(new bool[AllCoins.Count]);
         }
