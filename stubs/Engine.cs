@@ -60,8 +60,9 @@ namespace UnityEngine
             if (pending >= 0)
             {
                 foreach (var o in objects.ToArray()) if (!o.kept && o.transform.parent is null) Object.Destroy(o);
-                Build(pending);
+                int next = pending;
                 pending = -1;
+                Build(next);
             }
             keys.Clear();
         }
