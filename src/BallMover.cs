@@ -23,7 +23,7 @@ public class BallMover : MonoBehaviour {
     private bool checkIfStop;
     public float velocityTreshold = 1f;
     public Animator anim;
-    private bool haveResult;
+    private bool haveResult, landed;
 
     private void Start()
     {
@@ -82,19 +82,25 @@ public class BallMover : MonoBehaviour {
 
     void OnCollisionEnter2D(Collision2D other)
     {
-        if (other.gameObject.CompareTag("head"))
+        // The stop check starts once the launched ball first touches something.
+        if (wind)
+        {
+            landed = true;
+        }
+
+        if (other.gameObject.CompareTag("head") && GameController.canRestart)
         {
            GameData.gameData.Sniper();
         }
 
-        // A body-part hit stops the wind and clears canRestart. haveResult makes Result run only
-        // once per shot.
+        // A body-part hit stops the wind. Unless the stop check or Bound has reported already, it
+        // clears canRestart and reports, once per shot.
         if (other.gameObject.CompareTag("head") || other.gameObject.CompareTag("body") || other.gameObject.CompareTag("legs"))
         {
             wind = false;
-            GameController.canRestart = false;
-            if (!haveResult)
+            if (!haveResult && GameController.canRestart)
             {
+                GameController.canRestart = false;
                 haveResult = true;
                 print("result is " + other.gameObject.tag);
                 GameController.hitResult = other.gameObject.tag;
@@ -131,11 +137,11 @@ public class BallMover : MonoBehaviour {
             GetComponent<Rigidbody2D>().AddForce(Vector2.right * (windForce));
         }
 
-        if (checkIfStop && !haveResult)
+        if (checkIfStop && landed && !haveResult)
         {
-            // The ball counts as stopped when its horizontal speed drops below velocityTreshold,
-            // so any leftward motion also counts. canRestart keeps Bound or a hit from reporting
-            // twice.
+            // Once the ball has landed, it counts as stopped when its horizontal speed drops below
+            // velocityTreshold, so any leftward motion also counts. canRestart keeps Bound or a hit
+            // from reporting twice.
             if (GetComponent<Rigidbody2D>().velocity.x < velocityTreshold && GameController.canRestart)
             {
                 GameController.canRestart = false;

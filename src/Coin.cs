@@ -35,8 +35,8 @@ public class Coin : MonoBehaviour {
         if (movingUp)
         {
             transform.Translate(Vector2.up * Time.deltaTime * speed);
-            // Alpha drops by decreaseAlfa every frame until Deactivate runs after destroyTime.
-            currentAlfa -= decreaseAlfa;
+            // Alpha drops by decreaseAlfa a second until Deactivate runs after destroyTime.
+            currentAlfa -= decreaseAlfa * Time.deltaTime;
             gameObject.GetComponent<SpriteRenderer>().color = new Color(256, 256, 256, currentAlfa);
         }
     }

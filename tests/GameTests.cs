@@ -173,6 +173,7 @@ public class GameTests : IDisposable
     {
         Shoot("0.45");
         Assert.Equal(1, Count("won: hit body, target body"));
+        Assert.Equal(0, Count("achievement unlocked: YOUR_ACHIEVEMENT_ID_SNIPER"));
         Assert.True(GameController.gameController.winPanel.activeSelf);
         Assert.Equal((1, 1), (GameData._lastUnlocked, GameData._progress));
         Assert.Contains("\"lastUnlocked\":1", File.ReadAllText(SaveFile));
@@ -208,6 +209,15 @@ public class GameTests : IDisposable
         Shoot("0.85");
         Assert.Equal(1, Count("lost: hit nothing, target body"));
         Assert.True(Find<BallMover>().transform.position.x < 1);
+        // A steep, weak shot stops only once it lands, and a part it touches after that reports nothing.
+        Spin();
+        Run("play", "tap", "wait 3", "tap", "wait 0.4");
+        Assert.Equal(1, Count("lost:"));
+        Run("wait 3");
+        Assert.Equal(2, Count("lost: hit nothing"));
+        Find<BallMover>().transform.position = new Vector3(2.4f, 1.2f, 0);
+        Run("wait 1");
+        Assert.Equal(2, Count("lost:"));
     }
 
     [Fact]
