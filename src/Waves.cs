@@ -7,7 +7,7 @@ public class Waves : MonoBehaviour
     public float xPos, cloudTime = 1f;
     public int pooledAmount = 2;
 
-    List<GameObject> clouds;
+    List<GameObject> pooledWaves;
     public GameObject cloud;
     public Transform LastWave, WavesHolder;
 
@@ -21,7 +21,7 @@ public class Waves : MonoBehaviour
     /// </summary>
     public void StartWaves()
     {
-        clouds = new List<GameObject>();
+        pooledWaves = new List<GameObject>();
 
         for (int i = 0; i < pooledAmount; i++)
         {
@@ -29,18 +29,18 @@ public class Waves : MonoBehaviour
             obj.SetActive(false);
             obj.transform.SetParent(WavesHolder, false);
 
-            clouds.Add(obj);
+            pooledWaves.Add(obj);
         }
-        InvokeRepeating("CreateCloud", 1, cloudTime);
+        InvokeRepeating("CreateWave", 1, cloudTime);
     }
 
-    void CreateCloud()
+    void CreateWave()
     {
         // Reuses the first inactive pooled object. If every object is active, nothing spawns on
         // this tick.
         for (int i = 0; i < pooledAmount; i++)
         {
-            if (!clouds[i].activeInHierarchy)
+            if (!pooledWaves[i].activeInHierarchy)
             {
                 if (foregroundWave)
                 {
@@ -53,10 +53,10 @@ public class Waves : MonoBehaviour
                 {
                     newposition = new Vector2(LastWave.position.x - 5.45f, 0.5f);
                 }
-                clouds[i].transform.localPosition = newposition;
+                pooledWaves[i].transform.localPosition = newposition;
                 // This wave becomes the reference point for the next spawn.
-                LastWave = clouds[i].transform;
-                clouds[i].SetActive(true);                
+                LastWave = pooledWaves[i].transform;
+                pooledWaves[i].SetActive(true);                
                 break;
             }
         }
