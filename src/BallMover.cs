@@ -134,7 +134,7 @@ public class BallMover : MonoBehaviour {
     {
         if (wind)
         {
-            GetComponent<Rigidbody2D>().AddForce(Vector2.right * (windForce));
+            GetComponent<Rigidbody2D>().AddForce(Vector2.right * windForce);
         }
 
         if (checkIfStop && landed && !haveResult)

@@ -54,8 +54,7 @@ public class MagicWheel : MonoBehaviour {
         magicWheelisStarted = true;
         while (speed>minSpeed)
         {
-            float decrease = Random.Range(minDecrease, maxDecrease);
-            speed -= decrease;
+            speed -= Random.Range(minDecrease, maxDecrease);
             yield return new WaitForSeconds(decreaseSpeed);
         }
         rotate = false;

@@ -21,7 +21,7 @@ public class ProjectileFollow : MonoBehaviour {
         {
             Vector3 newPos = transform.position;
             newPos.x = ball.position.x;
-            if(newPos.x > farRight.transform.position.x || newPos.x < farLeft.transform.position.x)
+            if(newPos.x > farRight.position.x || newPos.x < farLeft.position.x)
             {
                 // Parallax is switched off the first time a border is passed. outOfBorders is
                 // never reset.

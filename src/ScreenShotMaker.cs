@@ -11,7 +11,7 @@ public class ScreenShotMaker : MonoBehaviour
             // The counter is incremented first, so files are numbered from 1 and do not overwrite
             // each other within a session.
             i++;
-            Application.CaptureScreenshot("Screenshot" + i.ToString() +".png");
+            Application.CaptureScreenshot("Screenshot" + i + ".png");
             Debug.Log("ScreenShotDone");
         }
     }

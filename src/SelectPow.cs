@@ -28,7 +28,7 @@ public class SelectPow : MonoBehaviour, IPointerDownHandler {
         {
             // pow bounces between 0 and powerBallMaxPosition, and the marker's local y shows it.
             pow = Mathf.PingPong(Time.time * speed, powerBallMaxPosition);
-            powerBall.transform.localPosition = new Vector2(powerBall.transform.localPosition.x, pow); 
+            powerBall.localPosition = new Vector2(powerBall.localPosition.x, pow); 
         }
     }
 

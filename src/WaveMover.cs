@@ -21,7 +21,7 @@ public class WaveMover : MonoBehaviour {
         if(GameController.environment)
         {
             // Waves always move by -speed.
-            transform.localPosition = new Vector2(transform.localPosition.x + (-speed) * Time.deltaTime, transform.localPosition.y);
+            transform.localPosition = new Vector2(transform.localPosition.x - speed * Time.deltaTime, transform.localPosition.y);
             // Foreground waves are recycled past leftBorder. Background waves are recycled past
             // rightBorder, which they reach only with a negative speed.
             if(foregroundWave)
